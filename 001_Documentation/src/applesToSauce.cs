@@ -100,6 +100,39 @@ namespace Documentation {
 
     class DocGenerator {
         /// <summary>
+        /// Writes topic&lt;i&gt;.htm for each topic of documentation.xml in the current folder,
+        /// between header.htm and footer.htm from the folder given as the first argument.
+        /// </summary>
+        static void Main(string[] args) {
+            Documentation f = Documentation.LoadDocumentation();
+            for (int t = 0; t < f.topics.Length; t++) {
+                Topic topic = f.topics[t];
+                if (topic.hide != "") continue;
+                System.IO.StreamWriter sw = new System.IO.StreamWriter("topic" + t + ".htm");
+                AddFile(sw, "header.htm", args[0]);
+                sw.WriteLine("<h1>" + topic.name + "</h1>");
+                foreach (Subtopic st in topic.subtopics) {
+                    if (st.hide != "") continue;
+                    sw.WriteLine("<a name=\"" + GetLink(st) + "\"></a>");
+                    sw.WriteLine(DoTableHead(st.name, 600));
+                    foreach (Item shown in st.items) {
+                        if (shown.hide != "") continue;
+                        Item item = shown;
+                        if (shown.reference != "") {
+                            item = FindItem(shown.reference, f);
+                            if (item == null) continue;
+                        }
+                        sw.WriteLine("<tr><td valign=top><a name=\"" + item.link.ToLower().Trim() + "\"></a>" + item.date +
+                            "</td><td>" + CreateLinks(f, item.text) + " <a href=\"" + item.url + "\">" + item.urlText + "</a></td></tr>");
+                    }
+                    sw.WriteLine(DoTableFoot());
+                }
+                AddFile(sw, "footer.htm", args[0]);
+                sw.Close();
+            }
+        }
+
+        /// <summary>
         /// An explicit link takes precedence; otherwise the first word of the name is used, so
         /// "Data Types" yields "data". The result is always lower-case and trimmed.
         /// </summary>

@@ -371,8 +371,8 @@ namespace LaWin
 					int end = line.IndexOf(" / ");
 					if (end != -1) {
 						if (st != -1) {
-							album = line.Substring(st + 1,end-st-1);
-							artist = line.Substring(end + 3);
+							artist = line.Substring(st + 1,end-st-1);
+							album = line.Substring(end + 3);
 						}
 					}
 				}

@@ -22,7 +22,7 @@ namespace LaWin
 			for(int i=0;i<length;i++) {
 				s += (char) br.BaseStream.ReadByte();
 			}
-			return s.Trim();
+			return s.TrimEnd('\0').Trim();
 		}
 
 		public ID3(string filename)
