@@ -20,6 +20,12 @@ namespace Tests
 			return port;
 		}
 
+		public FreeDbTests()
+		{
+			// As under a debugger: a control touched off the thread that made it throws.
+			Control.CheckForIllegalCrossThreadCalls = true;
+		}
+
 		/// <summary>
 		/// The FreeDB stand-in in stubs/, started once on a free loopback port.
 		/// </summary>

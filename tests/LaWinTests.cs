@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -96,6 +97,26 @@ namespace Tests
 			Assert.Equal(2, Ui.Get<ListBox>(main, "listBoxModes").SelectedIndex);
 			main.Close();
 		}
+
+		[Fact]
+		public void DoubleClickBelowTheLastModeEditsNothing()
+		{
+			int count = 0;
+			Configure(delegate(EncodeConfiguration dialog)
+			{
+				Ui.On(dialog, delegate
+				{
+					dialog.tabControl.SelectedIndex = 2;
+					ListView modes = Ui.Get<ListView>(dialog, "ModesList");
+					MouseEventArgs below = new MouseEventArgs(MouseButtons.Left, 2, 10, modes.ClientSize.Height - 5, 0);
+					typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(modes, new object[] { below });
+					typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(modes, new object[] { EventArgs.Empty });
+					count = modes.Items.Count;
+					Ui.Get<Button>(dialog, "Cancel").PerformClick();
+				});
+			}).Close();
+			Assert.Equal(3, count);
+		}
 	}
 
 	public class HelperTests
@@ -127,6 +148,12 @@ namespace Tests
 			Assert.Equal(3, id3.track);
 			Assert.Equal(17, id3.genre);
 
+			// An encoder still writing the file holds it open.
+			using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+			{
+				Assert.Equal("Low Tide", new ID3(file).title);
+			}
+
 			File.WriteAllBytes(file, audio);
 			id3 = new ID3(file);
 			Assert.False(id3.exists);
@@ -134,28 +161,27 @@ namespace Tests
 		}
 
 		[Fact]
-		public void StreamReaderRelaysEachNonEmptyLineWithItsName()
+		public void StreamReaderRelaysEachNonEmptyLineWithItsNameUntilTheEnd()
 		{
 			StringWriter output = new StringWriter();
 			TextWriter console = Console.Out;
 			Console.SetOut(output);
 			Thread thread = null;
+			bool ended;
 			try
 			{
 				StreamReader encoderOutput = new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes("Encoding track\n\n   \nDone\n")));
 				thread = new Thread(new myStreamReader(encoderOutput, "lame").readStream);
 				thread.IsBackground = true;
 				thread.Start();
-				for (int i = 0; i < 100 && !output.ToString().Contains("Done"); i++)
-				{
-					Thread.Sleep(100);
-				}
+				ended = thread.Join(10000);
 			}
 			finally
 			{
 				thread.Abort();
 				Console.SetOut(console);
 			}
+			Assert.True(ended, "readStream went on past the end of the stream");
 			Assert.Equal(new[] { "lame: Encoding track", "lame: Done" },
 				output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
 		}

@@ -1385,16 +1385,20 @@ namespace LaWin
 		private void buttonModeNew_Click(object sender, System.EventArgs e)
 		{
 			ModeEdit me = new ModeEdit();
-			me.ShowDialog(this);
-			ModesList.Items.Add(GetNewMode(me));
+			if (me.ShowDialog(this) == DialogResult.OK)
+			{
+				ModesList.Items.Add(GetNewMode(me));
+			}
 		}
 
 		private void EditMode(ListViewItem i)
 		{
 			ModeEdit me = new ModeEdit(i.SubItems[0].Text, i.SubItems[1].Text, false);
-			me.ShowDialog(this);
 			// The edited item replaces the old one at the same index.
-			ModesList.Items[i.Index] = GetNewMode(me);
+			if (me.ShowDialog(this) == DialogResult.OK)
+			{
+				ModesList.Items[i.Index] = GetNewMode(me);
+			}
 		}
 
 		private void buttonModeEdit_Click(object sender, System.EventArgs e)
@@ -1460,7 +1464,10 @@ namespace LaWin
 		{
 			// DoubleClick carries no position, so the point of the last MouseDown is used.
 			ListViewItem i = ModesList.GetItemAt(X,Y) ;
-			EditMode(i);
+			if (i != null)
+			{
+				EditMode(i);
+			}
 		}
 
 		private void ModesList_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

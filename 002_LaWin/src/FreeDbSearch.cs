@@ -219,16 +219,16 @@ namespace LaWin
 		#endregion
 
 		private void DoSearch() {
-			SetStatus("Connecting to FreeDB database ...");
+			Invoke(new MethodInvoker(delegate { SetStatus("Connecting to FreeDB database ..."); }));
 
 
-			string search = textBoxSearchString.Text;
+			string search = (string)Invoke(new Func<string>(delegate { return textBoxSearchString.Text; }));
 			string dbg="";
 			if (search.Trim().Length == 0) {
 				dbg="c:\\testdata.txt"; 
 			}
 			string uri = "http://www.freedb.org/freedb_search.php?words=";
-			uri += search.Replace(" ","+");
+			uri += WebUtility.UrlEncode(search);
 			uri += "&allfields=NO&fields=artist&fields=title";
 			uri += "&fields=track";
 			uri += "&allcats=YES&grouping=none";
@@ -240,10 +240,12 @@ namespace LaWin
 				s = GetWebPage.GetPage(uri,dbg);
 			}
 			catch(Exception err) {
-				SetStatus("Error connecting to FreeDB database - check proxy settings.");
-				Debugger.Debug("Error connecting to FreeDB - " + err.Message);
-				buttonSearch.Enabled = true;
-				buttonStopSearch.Enabled = false;
+				Invoke(new MethodInvoker(delegate {
+					SetStatus("Error connecting to FreeDB database - check proxy settings.");
+					Debugger.Debug("Error connecting to FreeDB - " + err.Message);
+					buttonSearch.Enabled = true;
+					buttonStopSearch.Enabled = false;
+				}));
 				return;
 				
 			}
@@ -255,7 +257,7 @@ namespace LaWin
 
 			int start = 0;
 
-			listView1.Items.Clear();
+			Invoke(new MethodInvoker(listView1.Items.Clear));
 			while(start != -1) {
 				start = s.IndexOf(test,start);
 				if (start == -1) break;
@@ -280,14 +282,16 @@ namespace LaWin
 					}
 					a.title = s.Substring(test2 + 1,test3-test2-1);
 					start = test3 + 4;
-					listView1.Items.Add(new ListViewItem(new string[] {a.id.ToString(),a.artist,a.title,a.genre}));
+					Invoke(new MethodInvoker(delegate { listView1.Items.Add(new ListViewItem(new string[] {a.id.ToString(),a.artist,a.title,a.genre})); }));
 			
 				}
 
 			}
-			SetStatus("Search successfully completed - " + listView1.Items.Count + " albums found.");
-			buttonSearch.Enabled = true;
-			buttonStopSearch.Enabled = false;
+			Invoke(new MethodInvoker(delegate {
+				SetStatus("Search successfully completed - " + listView1.Items.Count + " albums found.");
+				buttonSearch.Enabled = true;
+				buttonStopSearch.Enabled = false;
+			}));
 		}
 
 		private void buttonSearch_Click(object sender, System.EventArgs e)
@@ -312,11 +316,14 @@ namespace LaWin
 		}
 
 		public void GetTracks() {
-			ListView.SelectedListViewItemCollection a = listView1.SelectedItems;
-			SetStatus("Retrieving tracklist of selected album from FreeDB ...");
+			string newid = "", newgenre = "";
+			Invoke(new MethodInvoker(delegate {
+				ListView.SelectedListViewItemCollection a = listView1.SelectedItems;
+				SetStatus("Retrieving tracklist of selected album from FreeDB ...");
 
-			string newid = a[0].SubItems[0].Text;
-			string newgenre = a[0].SubItems[3].Text;
+				newid = a[0].SubItems[0].Text;
+				newgenre = a[0].SubItems[3].Text;
+			}));
 			
 			string hostname = Dns.GetHostName();
 			string hello = "&hello=anon+" + hostname + "+LaWin+" + 0.4 + "&proto=1";
@@ -343,10 +350,12 @@ namespace LaWin
 				s = GetWebPage.GetPageStream(getUri,"");
 			}
 			catch(Exception err) {
-				SetStatus("Error connecting to FreeDB database - check proxy settings.");
-				Debugger.Debug("Error connecting to FreeDB - " + err.Message);
-				buttonSearch.Enabled = true;
-				buttonApply.Enabled = (listView1.SelectedItems.Count == 1);
+				Invoke(new MethodInvoker(delegate {
+					SetStatus("Error connecting to FreeDB database - check proxy settings.");
+					Debugger.Debug("Error connecting to FreeDB - " + err.Message);
+					buttonSearch.Enabled = true;
+					buttonApply.Enabled = (listView1.SelectedItems.Count == 1);
+				}));
 				return;
 				
 			}
@@ -357,43 +366,49 @@ namespace LaWin
 
 			string album = "";
 			string artist = "";
-			while(true) {
-				string line = s.ReadLine();
-				if (line == null) break;
-				if (line.IndexOf("TTITLE") != -1) {
-					int start = line.IndexOf("=");
-					if (start != -1) {
-						trackList.Add(line.Substring(start+1));
+			try {
+				while(true) {
+					string line = s.ReadLine();
+					if (line == null) break;
+					if (line.IndexOf("TTITLE") != -1) {
+						int start = line.IndexOf("=");
+						if (start != -1) {
+							trackList.Add(line.Substring(start+1));
+						}
 					}
-				}
-				else if (line.IndexOf("DTITLE") != -1) {
-					int st = line.IndexOf("=");
-					int end = line.IndexOf(" / ");
-					if (end != -1) {
-						if (st != -1) {
-							artist = line.Substring(st + 1,end-st-1);
-							album = line.Substring(end + 3);
+					else if (line.IndexOf("DTITLE") != -1) {
+						int st = line.IndexOf("=");
+						int end = line.IndexOf(" / ");
+						if (end != -1) {
+							if (st != -1) {
+								artist = line.Substring(st + 1,end-st-1);
+								album = line.Substring(end + 3);
+							}
 						}
 					}
 				}
 			}
-			s.Close();
-
-			if (trackList.Count == 0) {
-				SetStatus("Unable to find tracks for the given album in database.");
+			finally {
+				s.Close();
 			}
-			else {
-				SetStatus("Successfully retrieved " + trackList.Count + 
-					" tracks from database.");
-				FreeDbSearch2 fs = new FreeDbSearch2(((string[])trackList.ToArray(typeof(string))),album,artist);
-				fs.ShowDialog();
-				if (Form1.newTrackNames != null) {
-					this.Close();
+
+			Invoke(new MethodInvoker(delegate {
+				if (trackList.Count == 0) {
+					SetStatus("Unable to find tracks for the given album in database.");
 				}
-			}
+				else {
+					SetStatus("Successfully retrieved " + trackList.Count + 
+						" tracks from database.");
+					FreeDbSearch2 fs = new FreeDbSearch2(((string[])trackList.ToArray(typeof(string))),album,artist);
+					fs.ShowDialog();
+					if (Form1.newTrackNames != null) {
+						this.Close();
+					}
+				}
 
-			buttonSearch.Enabled = true;
-			buttonApply.Enabled = (listView1.SelectedItems.Count == 1);
+				buttonSearch.Enabled = true;
+				buttonApply.Enabled = (listView1.SelectedItems.Count == 1);
+			}));
 		}
 
 		private void UseSelected() {

@@ -28,7 +28,7 @@ namespace LaWin
 		public ID3(string filename)
 		{
 			try {
-			FileStream fs = new FileStream(filename,FileMode.Open);
+			FileStream fs = new FileStream(filename,FileMode.Open,FileAccess.Read,FileShare.ReadWrite);
 			BinaryReader br = new BinaryReader(fs);
 			if (br.BaseStream.Length >= 128) { 
 				br.BaseStream.Seek(-128,SeekOrigin.End);

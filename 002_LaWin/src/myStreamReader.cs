@@ -23,6 +23,9 @@ namespace LaWin
 						Debugger.Debug(name + ": " + msg, 1);
 					}
 				}
+				else {
+					break;
+				}
 			}
 		}
 	}
