@@ -91,9 +91,9 @@ namespace Documentation {
             if (fi.Exists) {
                 fi.CopyTo(fi.FullName + ".bak", true);
             }
-            System.Xml.Serialization.XmlSerializer writerTest = new System.Xml.Serialization.XmlSerializer(typeof(Documentation));
+            System.Xml.Serialization.XmlSerializer writer = new System.Xml.Serialization.XmlSerializer(typeof(Documentation));
             System.IO.StreamWriter file = new System.IO.StreamWriter(filename);
-            writerTest.Serialize(file, this);
+            writer.Serialize(file, this);
             file.Close();
         }
     }
