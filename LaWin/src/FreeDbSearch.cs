@@ -251,7 +251,7 @@ namespace LaWin
 			}
 
 			
-			string test = "http://www.freedb.org/freedb_search_fmt.php?cat=";
+			string albumLink = "http://www.freedb.org/freedb_search_fmt.php?cat=";
 			string ids = "&id=";
 			string lookfor = "?cat=";
 
@@ -259,7 +259,7 @@ namespace LaWin
 
 			Invoke(new MethodInvoker(listView1.Items.Clear));
 			while(start != -1) {
-				start = s.IndexOf(test,start);
+				start = s.IndexOf(albumLink,start);
 				if (start == -1) break;
 				start = s.IndexOf(lookfor,start);
 				if (start == -1) break;
@@ -272,17 +272,17 @@ namespace LaWin
 
 				start += 10;
 				if (start >=  s.Length) break;
-				int test2 = s.IndexOf("/",start);
-				int test3 = s.IndexOf("</a>",start);
-				if (test2 != -1 && test3 != -1) {
+				int slash = s.IndexOf("/",start);
+				int linkEnd = s.IndexOf("</a>",start);
+				if (slash != -1 && linkEnd != -1) {
 					
-					a.artist = s.Substring(start,test2-start-1);
+					a.artist = s.Substring(start,slash-start-1);
 					if (a.artist.StartsWith("<font size=-1")) {
 						continue;
 					}
-					a.title = s.Substring(test2 + 1,test3-test2-1);
-					start = test3 + 4;
-					Invoke(new MethodInvoker(delegate { listView1.Items.Add(new ListViewItem(new string[] {a.id.ToString(),a.artist,a.title,a.genre})); }));
+					a.title = s.Substring(slash + 1,linkEnd-slash-1);
+					start = linkEnd + 4;
+					Invoke(new MethodInvoker(delegate { listView1.Items.Add(new ListViewItem(new string[] {a.id,a.artist,a.title,a.genre})); }));
 			
 				}
 
