@@ -1175,7 +1175,7 @@ namespace LaWin
 					e.defaultMode = theModes.Count;
 				}
 				// A mode with an empty name is dropped, even if it has a parameter.
-				if ((modename.Length) > 0)
+				if (modename.Length > 0)
 				{
 					theModes.Add(new Mode(modename, subItems[1].Text));
 				}
